@@ -33,7 +33,7 @@ namespace AgentProcess
         {
             try
             {
-                Thread initThread = new Thread(new ThreadStart(InitThread));
+                Thread initThread = new Thread(InitThread);
                 initThread.Start();
             }
             catch (Exception e)
